@@ -71,6 +71,23 @@ namespace IomAcquisitionScanRCW
         public virtual extern void Synchronize();
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Wait();
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents_OnStateChangedEventHandler OnStateChanged;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents_OnErrorEventHandler OnError;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents_OnScanStateChangedEventHandler OnScanStateChanged;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents2_OnStoppedEventHandler OnStopped;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents2_OnFailedEventHandler OnFailed;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanTaskEvents2_OnWaitingEventHandler OnWaiting;
+    }
+
+    [ComImport, Guid("96129243-2691-4001-B9EF-CB1B1F5459DD"), CoClass(typeof(ScanTaskClass))]
+    public interface ScanTask : IScanTask, IScanTaskEvents_Event
+    {
     }
 
     /// <summary>
@@ -104,6 +121,14 @@ namespace IomAcquisitionScanRCW
         void OnFailed(int hr, [MarshalAs(UnmanagedType.BStr)] string description);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), PreserveSig]
         void OnWaiting();
+    }
+
+    [ComEventInterface(typeof(IScanTaskEvents2), typeof(IScanTaskEvents2_EventProvider)), ComVisible(false)]
+    public interface IScanTaskEvents2_Event
+    {
+        event IScanTaskEvents2_OnStoppedEventHandler OnStopped;
+        event IScanTaskEvents2_OnFailedEventHandler OnFailed;
+        event IScanTaskEvents2_OnWaitingEventHandler OnWaiting;
     }
 
     /// <summary>
@@ -221,6 +246,15 @@ namespace IomAcquisitionScanRCW
         [return: MarshalAs(UnmanagedType.Interface)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern ScanTask CreateTask();
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanEvents_OnIsAvailableChangedEventHandler OnIsAvailableChanged;
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern event IScanEvents_OnIdleScanPatternChangedEventHandler OnIdleScanPatternChanged;
+    }
+
+    [ComImport, Guid("6FC71C28-0730-4D92-B675-F491E26F48DD"), CoClass(typeof(ScanClass))]
+    public interface Scan : IScan, IScanEvents_Event
+    {
     }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0FE8EA6E-BA95-47E9-BAEB-C7A4E061F226"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FOleAutomation)]
@@ -262,6 +296,13 @@ namespace IomAcquisitionScanRCW
         void OnIsAvailableChanged([In] bool IsAvailable);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), PreserveSig]
         void OnIdleScanPatternChanged([In, MarshalAs(UnmanagedType.Interface)] Fei.Imaging.gen.Scanning.IPattern pIPattern);
+    }
+
+    [ComEventInterface(typeof(IScanEvents), typeof(IScanEvents_EventProvider)), ComVisible(false)]
+    public interface IScanEvents_Event
+    {
+        event IScanEvents_OnIsAvailableChangedEventHandler OnIsAvailableChanged;
+        event IScanEvents_OnIdleScanPatternChangedEventHandler OnIdleScanPatternChanged;
     }
 
     [ComImport, Guid("96129243-2691-4001-B9EF-CB1B1F5459DD"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeLibType(TypeLibTypeFlags.FOleAutomation)]
@@ -323,6 +364,14 @@ namespace IomAcquisitionScanRCW
         void OnError();
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void OnScanStateChanged([ComAliasName("IomAcquisitionScanRCW.ScanState")] ScanState ScanState);
+    }
+
+    [ComEventInterface(typeof(IScanTaskEvents), typeof(IScanTaskEvents_EventProvider)), ComVisible(false)]
+    public interface IScanTaskEvents_Event
+    {
+        event IScanTaskEvents_OnStateChangedEventHandler OnStateChanged;
+        event IScanTaskEvents_OnErrorEventHandler OnError;
+        event IScanTaskEvents_OnScanStateChangedEventHandler OnScanStateChanged;
     }
 
     /// <summary>
