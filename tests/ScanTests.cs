@@ -2,7 +2,6 @@ namespace IomAcquisitionScanRCW.Tests
 {
     using System;
     using System.Collections.Generic;
-    using Fei.Imaging.gen.Scanning;
     using Xunit;
 
     public class ScanTests
