@@ -32,14 +32,14 @@ namespace IomAcquisitionScanRCW {
         /// <summary>
         /// Called by the event source. Does nothing when this sink was created for the other event.
         /// </summary>
-        public void OnIsAvailableChanged(bool a) {
+        public void OnIsAvailableChanged(bool IsAvailable) {
             if (m_OnIsAvailableChangedDelegate != null)
-                m_OnIsAvailableChangedDelegate(a);
+                m_OnIsAvailableChangedDelegate(IsAvailable);
         }
 
-        public void OnIdleScanPatternChanged(IPattern a) {
+        public void OnIdleScanPatternChanged(IPattern pIPattern) {
             if (m_OnIdleScanPatternChangedDelegate != null)
-                m_OnIdleScanPatternChangedDelegate(a);
+                m_OnIdleScanPatternChangedDelegate(pIPattern);
         }
     }
 
@@ -188,9 +188,9 @@ namespace IomAcquisitionScanRCW {
         internal IScanTaskEvents_SinkHelper() {
         }
 
-        public void OnStateChanged(IomAcquisitionCoreRCW.TaskState a) {
+        public void OnStateChanged(IomAcquisitionCoreRCW.TaskState argTaskState) {
             if (m_OnStateChangedDelegate != null)
-                m_OnStateChangedDelegate(a);
+                m_OnStateChangedDelegate(argTaskState);
         }
 
         public void OnError() {
@@ -198,9 +198,9 @@ namespace IomAcquisitionScanRCW {
                 m_OnErrorDelegate();
         }
 
-        public void OnScanStateChanged(ScanState a) {
+        public void OnScanStateChanged(ScanState ScanState) {
             if (m_OnScanStateChangedDelegate != null)
-                m_OnScanStateChangedDelegate(a);
+                m_OnScanStateChangedDelegate(ScanState);
         }
     }
 
@@ -358,9 +358,9 @@ namespace IomAcquisitionScanRCW {
         /// <summary>
         /// Passes the integer and string through exactly as the source supplied them.
         /// </summary>
-        public void OnFailed(int a, string b) {
+        public void OnFailed(int hr, string description) {
             if (m_OnFailedDelegate != null)
-                m_OnFailedDelegate(a, b);
+                m_OnFailedDelegate(hr, description);
         }
 
         public void OnWaiting() {
