@@ -22,7 +22,7 @@ namespace IomAcquisitionScanRCW {
         public IScanEvents_OnIdleScanPatternChangedEventHandler m_OnIdleScanPatternChangedDelegate = null;
         /// <summary>
         /// Holds the value returned by Advise until remove passes it to Unadvise. It stays zero
-        /// until Advise returns.
+        /// until Advise sets it.
         /// </summary>
         public int m_dwCookie = 0;
 
@@ -56,14 +56,12 @@ namespace IomAcquisitionScanRCW {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint = null;
 
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
             // Identifies the outgoing interface whose connection point this provider subscribes
             // to.
             Guid g = new Guid(new byte[] {79,60,75,102,95,186,18,77,129,25,43,221,150,14,190,171});
             // The container is held only weakly, so Target is null once it has been collected.
             System.Runtime.InteropServices.ComTypes.IConnectionPointContainer pCPC = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)m_wkConnectionPointContainer.Target;
-            pCPC.FindConnectionPoint(ref g, out pConnectionPoint);
-            m_ConnectionPoint = pConnectionPoint;
+            pCPC.FindConnectionPoint(ref g, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -76,11 +74,9 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanEvents_SinkHelper sinkHelper = new IScanEvents_SinkHelper();
-                int iCookie = 0;
                 // Every add gets its own sink and its own Advise, even for a handler already
                 // registered. The cookie is stored on the sink because Unadvise needs it back.
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 // The sink carries only this one delegate. Calls the source makes for the other
                 // events reach it too, and its null checks drop them.
                 sinkHelper.m_OnIsAvailableChangedDelegate = handler;
@@ -127,9 +123,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanEvents_SinkHelper sinkHelper = new IScanEvents_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnIdleScanPatternChangedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -210,12 +204,10 @@ namespace IomAcquisitionScanRCW {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint = null;
 
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
             // Identifies the outgoing task interface whose connection point is looked up.
             Guid g = new Guid(new byte[] {243,218,159,117,7,106,151,64,160,146,250,5,111,112,142,170});
             System.Runtime.InteropServices.ComTypes.IConnectionPointContainer pCPC = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)m_wkConnectionPointContainer.Target;
-            pCPC.FindConnectionPoint(ref g, out pConnectionPoint);
-            m_ConnectionPoint = pConnectionPoint;
+            pCPC.FindConnectionPoint(ref g, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -225,9 +217,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents_SinkHelper sinkHelper = new IScanTaskEvents_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnStateChangedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -262,9 +252,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents_SinkHelper sinkHelper = new IScanTaskEvents_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnErrorDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -296,9 +284,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents_SinkHelper sinkHelper = new IScanTaskEvents_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnScanStateChangedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -375,12 +361,10 @@ namespace IomAcquisitionScanRCW {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint = null;
 
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
             // Identifies the outgoing interface for this second set of task notifications.
             Guid g = new Guid(new byte[] {21,0,74,250,249,22,27,70,163,182,249,225,9,126,91,216});
             System.Runtime.InteropServices.ComTypes.IConnectionPointContainer pCPC = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)m_wkConnectionPointContainer.Target;
-            pCPC.FindConnectionPoint(ref g, out pConnectionPoint);
-            m_ConnectionPoint = pConnectionPoint;
+            pCPC.FindConnectionPoint(ref g, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -390,9 +374,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents2_SinkHelper sinkHelper = new IScanTaskEvents2_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnStoppedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -426,9 +408,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents2_SinkHelper sinkHelper = new IScanTaskEvents2_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnFailedDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -460,9 +440,7 @@ namespace IomAcquisitionScanRCW {
                 if (null == m_ConnectionPoint)
                     Init();
                 IScanTaskEvents2_SinkHelper sinkHelper = new IScanTaskEvents2_SinkHelper();
-                int iCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out iCookie);
-                sinkHelper.m_dwCookie = iCookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnWaitingDelegate = handler;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
